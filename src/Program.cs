@@ -23,7 +23,7 @@ internal class Program
         //convert it to the required ApiKeyCredential format
         ApiKeyCredential my_credential = new ApiKeyCredential(my_credential_string);
         //Make a service client object to get to the service
-        OpenAIClientOptions my_options = new OpenAIClientOptions { Endpoint = new Uri("https://models.github.ai/inference") };
+        OpenAIClientOptions my_options = new OpenAIClientOptions { Endpoint = new Uri(Environment.GetEnvironmentVariable("INFERENCE_ENDPOINT") ?? "https://models.github.ai/inference") };
         // AsIChatClient wraps the SDK chat client in the IChatClient abstraction, so the request
         // below goes through the generic GetResponseAsync.
         IChatClient my_chat_client = new OpenAIClient(my_credential, my_options)
