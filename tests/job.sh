@@ -17,6 +17,6 @@ check() { # types $1, Enter and one key; each further argument must be printed
 }
 check "Where is Delft?" "received: Where is Delft?" "Model id: openai/gpt-4o-mini, InputTokenCount: 3, OutputTokenCount: 7 ]]]"
 check "   " "received: Where is Benthuizen?"
-kill $stub
+kill $stub; rm -rf "$work"
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
